@@ -12,14 +12,12 @@ namespace sqlsvr
         /// </summary>
         public static ArrayList getServer()
         {
-            // These two calls sit outside the try, so a failure here is not caught and shown to
-            // the user.
-            SQLDMO.ApplicationClass ClaseAplicacion = new SQLDMO.ApplicationClass();
-            SQLDMO.NameList Nombre = ClaseAplicacion.ListAvailableSQLServers();
             ArrayList Aux = new ArrayList();
 
             try
             {
+                SQLDMO.ApplicationClass ClaseAplicacion = new SQLDMO.ApplicationClass();
+                SQLDMO.NameList Nombre = ClaseAplicacion.ListAvailableSQLServers();
                 // DMO NameList is 1-based, so position i reads Item(i + 1); for a Count of 3 the
                 // items read are 1, 2 and 3.
                 for (int i = 0; i < Nombre.Count; i++)

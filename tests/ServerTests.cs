@@ -26,6 +26,14 @@ public class ServerTests
         Assert.Equal(new[] { "localhost" }, ConMensaje(Server.getServer, out _).Cast<string>());
     }
 
+    [Fact]
+    public void getServer_returns_null_after_a_message_when_the_listing_fails()
+    {
+        Environment.SetEnvironmentVariable("SQLDMO_HOSTS", "nadie.invalid");
+        Assert.Null(ConMensaje(Server.getServer, out string titulo));
+        Assert.NotNull(titulo);
+    }
+
     [Theory]
     [InlineData("clave", false)]
     [InlineData("mala", true)]
