@@ -42,11 +42,10 @@ namespace sqlsvr
         public static ArrayList getBaseDatos(string servidor, string usuario, string contrasena, bool UsarAutenticacionWindows)//metodo que me devuelve las bases de datos del servidor seleccionado.
         {
             ArrayList applist = new ArrayList();
-          
+            SQLDMO.SQLServer serverApp = new SQLDMO.SQLServer();
             try
             {
 
-                SQLDMO.SQLServer serverApp = new SQLDMO.SQLServer();
                 SQLDMO.Database dbApp;
                 if (UsarAutenticacionWindows)
                 {
@@ -71,6 +70,7 @@ namespace sqlsvr
                 MessageBox.Show(null, "Error al obtener las Bases de datos" + "\n" + E.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return null;
             }
+            finally { serverApp.DisConnect(); }
         }
 
         private static void Main(string[] args)

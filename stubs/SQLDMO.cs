@@ -44,18 +44,19 @@ namespace SQLDMO
         public bool LoginSecure;
         public string Login = "", Password = "";
         public ArrayList Databases = new ArrayList();
+        NpgsqlConnection Conexion;
 
         // With LoginSecure, the account of the running process signs in by peer authentication.
         public void Connect(string server, string login, string password)
         {
             string Cadena = LoginSecure ? "Host=/var/run/postgresql" : new NpgsqlConnectionStringBuilder { Host = server, Username = login, Password = password }.ConnectionString;
-            using (NpgsqlConnection Conexion = new NpgsqlConnection(Cadena + ";Database=postgres"))
-            {
-                Conexion.Open();
-                NpgsqlDataReader Lector = new NpgsqlCommand("SELECT datname FROM pg_database", Conexion).ExecuteReader();
-                while (Lector.Read())
-                    Databases.Add(new Database { Name = Lector.GetString(0) });
-            }
+            Conexion = new NpgsqlConnection(Cadena + ";Database=postgres");
+            Conexion.Open();
+            NpgsqlDataReader Lector = new NpgsqlCommand("SELECT datname FROM pg_database", Conexion).ExecuteReader();
+            while (Lector.Read())
+                Databases.Add(new Database { Name = Lector.GetString(0) });
         }
+
+        public void DisConnect() => Conexion?.Close();
     }
 }
