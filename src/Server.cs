@@ -46,7 +46,6 @@ namespace sqlsvr
             try
             {
 
-                SQLDMO.Database dbApp;
                 if (UsarAutenticacionWindows)
                 {
                     // With LoginSecure set, the Windows account signs in and the Login and
@@ -56,9 +55,8 @@ namespace sqlsvr
                 }
                 else serverApp.Connect(servidor, usuario, contrasena);// autentificacion sql server con usuario
 
-                foreach (SQLDMO.Database dbApp_loopVariable in serverApp.Databases)
+                foreach (SQLDMO.Database dbApp in serverApp.Databases)
                 {
-                    dbApp = dbApp_loopVariable;
                     if (dbApp != null)
                         applist.Add(dbApp.Name);
                 }
